@@ -11,7 +11,8 @@ public class CameraFollow : MonoBehaviour {
 		player = transform.parent.Find ("player");
 	}
 
-	void Update () {
+	// After the player's Update, so the camera shows where it is this frame.
+	void LateUpdate () {
 		transform.localPosition = player.localPosition;
 	}
 }

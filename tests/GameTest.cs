@@ -23,19 +23,31 @@ public abstract class GameTest
 	protected static string Text(string path) => Get<UILabel>(path).text;
 	protected static bool Shown(string path) => Program.Find(path).gameObject.activeInHierarchy;
 	protected static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+	// Runs frames until the condition holds, for at most that many seconds.
+	protected static bool Until(Func<bool> condition, float seconds)
+	{
+		for (int frame = 0; frame < seconds * 60 && !condition(); frame++)
+		{
+			Engine.Frame();
+		}
+		return condition();
+	}
+
 	protected int Count(string printed) => output.ToString().Split(printed).Length - 1;
 
 	protected GameManager game;
 	protected RoleFunction player;
 
 	// Starts a match from the menu. The computer roles are stopped and parked at the far edges and
-	// the diamonds cleared, so that a test places what it needs; the player stands at (-650, 0).
+	// the diamonds cleared, so that a test places what it needs; the player stands at (-650, 0)
+	// and no one has scored yet.
 	protected void StartMatch(bool parked = true)
 	{
 		Run("wait 2", "click Menu/menuFace/startBtn", "wait 0.5");
 		game = Get<GameManager>("Game");
 		player = game.teamA[0].GetComponent<RoleFunction>();
 		player.transform.localPosition = new Vector2(-650, 0);
+		player.curScore = 0;
 		if (!parked)
 		{
 			return;
@@ -58,7 +70,9 @@ public abstract class GameTest
 	{
 		role.GetComponent<AI>().enabled = false;
 		role.localPosition = new Vector2(x, y);
-		return role.GetComponent<RoleFunction>();
+		RoleFunction rf = role.GetComponent<RoleFunction>();
+		rf.curScore = 0;
+		return rf;
 	}
 
 	// The victim is put 100 in front of the attacker, whose paw then swings.

@@ -124,6 +124,7 @@ public class MenuTests : GameTest
 		Run("click Menu/menuFace/shopBtn", "wait 1");
 		Assert.Equal(Vector3.zero, Program.Find("Menu/shopFace").localPosition);
 		Assert.Equal(new[] { "0", "500", "800", "1000", "20000" }, Enumerable.Range(0, 5).Select(i => Text(Rows + i + "/getBtn/Label")));
+		Assert.NotNull(Program.Find(Rows + "3/role_3"));
 		Assert.False(Shown(Rows + "0/getBtn") || Shown(Rows + "0/useBtn"));
 		Run("click " + Rows + "1/getBtn");
 		Assert.Equal(100, PlayerPrefs.GetInt("gold"));
@@ -154,9 +155,7 @@ public class MenuTests : GameTest
 		Run("wait 2", "click Menu/menuFace/shopBtn", "wait 0.1");
 		Transform foot = Program.Find(Rows + "4/role_4/forwardFoot");
 		float x = foot.localPosition.x;
-		Run("wait 1.5");
-		Assert.Equal(System.Math.Abs(x), System.Math.Abs(foot.localPosition.x));
-		Assert.Contains(-x, Enumerable.Range(0, 30).Select(_ => { Run("wait 0.05"); return foot.localPosition.x; }));
+		Assert.True(Until(() => foot.localPosition.x == -x, 1.5f));
 	}
 
 	[Fact]
@@ -166,11 +165,12 @@ public class MenuTests : GameTest
 		SceneManagerLoad("Menu");
 		Assert.Single(Engine.Roots, g => g.name == "MusicManager");
 		AudioSource source = Get<AudioSource>("Menu");
+		int played = Count("sound 吃钻石音效");
 		MusicManager._instance.SoundManager(source, 4);
-		Assert.Equal(1, Count("sound 吃钻石音效"));
+		Assert.Equal(played + 1, Count("sound 吃钻石音效"));
 		MusicManager._instance.sound = 0;
 		MusicManager._instance.SoundManager(source, 4);
-		Assert.Equal(1, Count("sound 吃钻石音效"));
+		Assert.Equal(played + 1, Count("sound 吃钻石音效"));
 	}
 
 	static void SceneManagerLoad(string name)

@@ -154,7 +154,7 @@ namespace UnityEngine
 			}
 		}
 
-		// One frame of 1/60 s: Start for new scripts, Update, due timers, trigger contacts, then a pending scene load.
+		// One frame of 1/60 s: Start for new scripts, Update, LateUpdate, due timers, trigger contacts, then a pending scene load.
 		public static void Frame()
 		{
 			Time.time += Time.deltaTime;
@@ -167,11 +167,14 @@ namespace UnityEngine
 					m.Call("Start");
 				}
 			}
-			foreach (MonoBehaviour m in scripts)
+			foreach (string method in new[] { "Update", "LateUpdate" })
 			{
-				if (m.started && Live(m))
+				foreach (MonoBehaviour m in scripts)
 				{
-					m.Call("Update");
+					if (m.started && Live(m))
+					{
+						m.Call(method);
+					}
 				}
 			}
 			foreach (Timer t in invokes.ToArray())
