@@ -29,7 +29,7 @@ public static class Program
 			}
 			catch (Exception e)
 			{
-				Console.WriteLine("error: " + (e.InnerException ?? e).Message);
+				Console.WriteLine("error: " + e.GetBaseException().Message);
 			}
 		}
 		Engine.Send("OnApplicationQuit");

@@ -158,15 +158,7 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Time.time += Time.deltaTime;
-			List<MonoBehaviour> scripts = Active<MonoBehaviour>();
-			foreach (MonoBehaviour m in scripts)
-			{
-				if (!m.started && Live(m))
-				{
-					m.started = true;
-					m.Call("Start");
-				}
-			}
+			List<MonoBehaviour> scripts = StartNew();
 			foreach (string method in new[] { "Update", "LateUpdate" })
 			{
 				foreach (MonoBehaviour m in scripts)
@@ -204,7 +196,23 @@ namespace UnityEngine
 				int index = scenes.FindIndex(s => s.name == pending);
 				pending = null;
 				LoadScene(index);
+				// A loaded scene starts before the next frame's input, as in Unity.
+				StartNew();
 			}
+		}
+
+		static List<MonoBehaviour> StartNew()
+		{
+			List<MonoBehaviour> scripts = Active<MonoBehaviour>();
+			foreach (MonoBehaviour m in scripts)
+			{
+				if (!m.started && Live(m))
+				{
+					m.started = true;
+					m.Call("Start");
+				}
+			}
+			return scripts;
 		}
 
 		internal static void Step(Timer t)
