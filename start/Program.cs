@@ -72,7 +72,7 @@ public static class Program
 				Engine.Send("OnApplicationPause", command == "pause");
 				break;
 			case "show":
-				foreach (GameObject g in rest == "" ? Engine.Roots.ToArray() : new[] { Shown(rest).gameObject })
+				foreach (GameObject g in rest == "" ? Engine.Roots : new[] { Shown(rest).gameObject })
 				{
 					Show(g.transform, "");
 				}

@@ -224,8 +224,9 @@ static class Scenes
 		body.transform.localScale = new Vector3(0.425f, 0.425f, 1);
 		body.AddComponent<AudioSource>();
 		body.AddComponent<RoleFunction>();
-		Circle(Node(body.transform, "triggerView"), 100).GetComponent<CircleCollider2D>().enabled = false;
-		body.transform.Find("triggerView").gameObject.AddComponent<TriggerView>();
+		GameObject triggerView = Circle(Node(body.transform, "triggerView"), 100);
+		triggerView.GetComponent<CircleCollider2D>().enabled = false;
+		triggerView.AddComponent<TriggerView>();
 		GameObject tongueParent = Node(body.transform, "tongueParent", 0, 90);
 		for (int i = 0; i < 14; i++)
 		{

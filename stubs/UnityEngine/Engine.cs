@@ -251,6 +251,7 @@ namespace UnityEngine
 				}
 			}
 			touching = now;
+			// Each side is told only while both are still live: the first call may hide or destroy one.
 			foreach (var (a, b) in entered)
 			{
 				if (Live(a) && Live(b))
