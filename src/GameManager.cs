@@ -9,7 +9,7 @@ public class GameManager : MonoBehaviour {
 
 	/// <summary>
 	/// Level 0's BodyScale is TongueParent's bodyScaleInit. The last UpScore is never reached, so
-	/// RoleFunction's unclamped index stops at the last level.
+	/// the last level is not entered again.
 	/// </summary>
 	public Parameter[] parameterArray = new Parameter[] {
 		new Parameter (1, 40, 20, 10, 0.425f),

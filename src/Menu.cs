@@ -106,9 +106,9 @@ public class Menu : MonoBehaviour
             return;
         }
         BtnSoundManager(startBtn);
-        // Rejects an empty name, any space, or more than 10 characters, and shows the message in
-        // place of the name.
-        if (nameLabel.text == string.Empty || nameLabel.text.Contains(" ")||nameLabel.text.Length>10)
+        // Rejects an empty name, any space, more than 10 characters or the message itself, and shows
+        // the message in place of the name.
+        if (nameLabel.text == string.Empty || nameLabel.text.Contains(" ")||nameLabel.text.Length>10 || nameLabel.text == "请输入正确的名字")
         {
             nameLabel.text = "请输入正确的名字";
             return;

@@ -399,10 +399,9 @@ public class RoleFunction : MonoBehaviour {
 
 	void ChangeParameterIndex(int parameterIndex) {
 
-		// The index is clamped to the last entry, so the highest level keeps its stats. The field
-		// copy is not clamped.
+		// The index and its field are clamped to the last entry, so the highest level keeps its stats.
 		if (parameterIndex >= gameManager.parameterArray.Length - 1) {
-			parameterIndex = gameManager.parameterArray.Length - 1;
+			parameterIndex = this.parameterIndex = gameManager.parameterArray.Length - 1;
 		} 
 		lv = gameManager.parameterArray [parameterIndex].Lv;
 		hp = gameManager.parameterArray [parameterIndex].Hp;

@@ -73,8 +73,10 @@ public class MenuTests : GameTest
 	{
 		Run("wait 2", "type Menu/menuFace/nameLabel " + name, "click Menu/menuFace/startBtn", "wait 1");
 		Assert.Equal("请输入正确的名字", Text("Menu/menuFace/nameLabel"));
+		Run("click Menu/menuFace/startBtn", "wait 1");
 		Assert.Equal("Menu", Scene);
 		Assert.NotEqual(name, PlayerPrefs.GetString("name"));
+		Assert.NotEqual("请输入正确的名字", PlayerPrefs.GetString("name"));
 	}
 
 	[Fact]
