@@ -99,7 +99,7 @@ public class RoleFunction : MonoBehaviour {
 			nameLabel.color = Color.black;
 			_audio.volume = 1;
 		}
-		_nameLabel.GetComponent <UILabel>().text = roleName;
+		nameLabel.text = roleName;
 		_nameLabel.parent = transform.parent;
 		// The label's offset is measured once here. Update and Rebirth add it back to keep the
 		// label beside the body.
@@ -274,7 +274,7 @@ public class RoleFunction : MonoBehaviour {
 
 		MusicManager._instance.SoundManager (_audio, 2);
 
-		float hpRate = (float)value / (float)hp;
+		float hpRate = (float)value / hp;
 		if (hpRate > 1) {
 			hpRate = 1;
 		}

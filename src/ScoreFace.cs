@@ -99,7 +99,7 @@ public class ScoreFace : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// B队队击杀数加1
+	/// B队击杀数加1
 	/// </summary>
 	public void UpdateTeamBKill(){
 		
@@ -112,7 +112,7 @@ public class ScoreFace : MonoBehaviour {
 
 			transform.parent.GetComponent<AudioSource>().Pause();
 			StopAllRole();		
-			_resultFace.gameObject.SetActive( true );
+			_resultFace.SetActive( true );
 			resultFace.Failure();
 			resultFace.UpdateRankShow(allRole, allRole[0].GetComponent<RoleFunction>().isPlayer, 6);
 		}

@@ -37,10 +37,8 @@ public class TongueParent : MonoBehaviour {
 		parent = transform.parent;
 		rf = parent.GetComponent<RoleFunction> ();
 	
-		int num = 0;
 		foreach (Transform child in transform) {
 			tongueList.Add(child);
-			++num;
 		}
 
 		// Starts hidden; enabling the object fires the tongue.

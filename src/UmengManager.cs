@@ -4,7 +4,7 @@ public class UmengManager : MonoBehaviour {
     private void Awake()
     {
         // Kept across scenes so pause, resume and quit are reported from any screen.
-        DontDestroyOnLoad(transform.gameObject);
+        DontDestroyOnLoad(gameObject);
     }
     void OnApplicationPause(bool isPause)
     {
