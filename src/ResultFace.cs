@@ -92,7 +92,7 @@ public class ResultFace : MonoBehaviour {
 					resultWordSprite.spriteName = "文字_胜利";
 					// A win pays 100 gold and a loss pays 50, plus 50 more when
 					// playerKillCountMost is set.
-					reward = 50 * 2;
+					reward = 100;
 				} else {
 					resultWordSprite.spriteName = "文字_失败";
 					reward = 50;
